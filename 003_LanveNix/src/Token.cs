@@ -5,8 +5,8 @@ namespace LanveNix
 {
         public enum TokenKind
         {
-                Keyword, String, Identifier, Preprocessor, 
-                Punctuation, Integer, Character, EOF, Operator
+                Keyword, StringLiteral, Identifier, Preprocessor, 
+                Punctuation, IntDigit, CharLiteral, EOF, Operator
         }
 		
         /// <summary>

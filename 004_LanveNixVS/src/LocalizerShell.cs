@@ -48,7 +48,7 @@ namespace LanveNix.VS
 		public IWin32Window MainWnd {  get
 							{				
 								if(this.mainWindow == null)
-									mainWindow = new MainWindow(new IntPtr(this.DTE.MainWindow.HWnd));
+									mainWindow = new MainWindow(this.DTE.MainWindow.HWnd);
 								return this.mainWindow;
 							}
 					   }

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 
 using EnvDTE;
+using VSLangProj;
 
 namespace LanveNix.VS
 {
@@ -87,9 +88,10 @@ namespace LanveNix.VS
 		public string SubType {get{return (string) TryGetPropertyValue(S_SubType, String.Empty);}}
 
 		/// <summary>
-		/// The default must be a vsBuildAction so the unboxing cast succeeds.
+		/// The property holds a prjBuildAction, so the default must be one too for the unboxing
+		/// cast to succeed.
 		/// </summary>
-		public vsBuildAction BuildAction {get{return (vsBuildAction) TryGetPropertyValue(S_BuildAction, vsBuildAction.vsBuildActionEmbeddedResource);}}
+		public prjBuildAction BuildAction {get{return (prjBuildAction) TryGetPropertyValue(S_BuildAction, prjBuildAction.prjBuildActionEmbeddedResource);}}
 
 		public string CustomTool {get{return (string) TryGetPropertyValue(S_CustomTool, String.Empty);}}
 

@@ -91,7 +91,7 @@ namespace LanveNix.VS
 				IVsUIShell shell = (IVsUIShell)GetService(typeof(SVsUIShell));
 				// On failure the window is returned without a frame, and windowFrame keeps
 				// whatever the out parameter received.
-				int hr = shell.CreateToolWindow((uint)(__VSCREATETOOLWIN.CTW_fInitVisible),
+				int hr = shell.CreateToolWindow((uint)(__VSCREATETOOLWIN.CTW_fForceCreate),
 					(uint)0, window, ref empty, ref guidPersistenceSlot,
 					ref empty, null, LocalizerShell.Instance.ProductName, result, out windowFrame);
 				if (NativeMethods.Failed(hr)) return hr;
@@ -149,14 +149,14 @@ namespace LanveNix.VS
 					case CommandStatus.Enabled:
 						cmdFlags = OLECMDF.OLECMDF_ENABLED | OLECMDF.OLECMDF_SUPPORTED;
 						break;
-					case CommandStatus.Disabled:
+					case CommandStatus.Disable:
 						cmdFlags = OLECMDF.OLECMDF_SUPPORTED;
 						break;
-					case CommandStatus.Invisible:
+					case CommandStatus.Hide:
 						cmdFlags = OLECMDF.OLECMDF_INVISIBLE | OLECMDF.OLECMDF_SUPPORTED;
 						break;
-					// For NotSupported the flags stay 0, and they are still written to prgCmds[0].
-					case CommandStatus.NotSupported:
+					// For UnSupported the flags stay 0, and they are still written to prgCmds[0].
+					case CommandStatus.UnSupported:
 						iret = (int)OleErrorCodes.OLECMDERR_E_NOTSUPPORTED;
 						break;
 				}
