@@ -105,11 +105,6 @@ namespace LanveNix.CSharp
                             case "const":
                                 isConstString = true;
                                 break;
-                            case "set":
-                            case "get":
-                                if (token.Next.Value == "{")
-                                    BeginMethod();
-                                break;
                         }
                         break;
                     case TokenKind.Identifier:
@@ -122,6 +117,8 @@ namespace LanveNix.CSharp
                                     isInitComponents = true;
                                 }
                                 break;
+                            case "set":
+                            case "get":
                             case "add":
                             case "remove":
                                 if (token.Next.Value == "{")
@@ -154,7 +151,7 @@ namespace LanveNix.CSharp
                                 }
                                 break;
                             case ")":
-                                if (token.Next.Value == "{")
+                                if (!inMethod && token.Next.Value == "{")
                                     BeginMethod();
                                 break;
                             case ";":

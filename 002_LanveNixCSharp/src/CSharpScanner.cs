@@ -23,6 +23,8 @@ namespace LanveNix.CSharp
 
         }
         private static Hashtable keywords;
+        /// <summary> The directive whose text has been read; its text is on its own line only. </summary>
+        private Token directive;
         private static Hashtable preprocessor;
         private static Hashtable hasValuePeprocessor;
         static CSharpScanner()
@@ -146,8 +148,9 @@ namespace LanveNix.CSharp
         {
             while (!this.EOF)
             {
-                if ((Token != null) && IsPreprocessor(Token))
+                if ((Token != null) && IsPreprocessor(Token) && Token != directive)
                 {
+                    directive = Token;
                     int line = this.Line;
                     int col = this.Col + 1;
                     int pos = this.Pos + 1;
@@ -317,6 +320,7 @@ namespace LanveNix.CSharp
                 else
                 {
                     // Special character
+                    buf.Append(ch); // '\'
                     switch (Peek)
                     {
                         case '"':
@@ -330,7 +334,6 @@ namespace LanveNix.CSharp
                         case 'r':
                         case 't':
                         case 'v':
-                            buf.Append(ch); // '\'
                             buf.Append(GetNext());
                             break;
                         case 'x':
