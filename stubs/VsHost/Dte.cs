@@ -25,12 +25,18 @@ namespace VsHost
 		public readonly OutputPanes Output = new OutputPanes();
 		public readonly HierarchyNode Hierarchy = new HierarchyNode("");
 
+		/// <summary>
+		/// A null folder means that no solution is open.
+		/// </summary>
 		public Dte(string folder, params string[] selected)
 		{
-			this.folder = Path.GetFullPath(folder);
-			HierarchyNode solution = Hierarchy.Add(SolutionName);
-			foreach (string dir in ProjectFolders())
-				Mirror(solution.Add(Path.GetFileName(dir)), dir);
+			this.folder = folder == null ? null : Path.GetFullPath(folder);
+			if (folder != null)
+			{
+				HierarchyNode solution = Hierarchy.Add(SolutionName);
+				foreach (string dir in ProjectFolders())
+					Mirror(solution.Add(Path.GetFileName(dir)), dir);
+			}
 			foreach (string path in selected)
 				selection.Add(new Selection(this, Path.GetFullPath(path)));
 		}
@@ -38,7 +44,7 @@ namespace VsHost
 		public DTE Proxy { get { return ComObject.Make<DTE>(this); } }
 		public string SolutionName { get { return Path.GetFileName(folder); } }
 
-		public Solution Solution { get { return ComObject.Make<Solution>(new SolutionNode(this)); } }
+		public Solution Solution { get { return folder == null ? null : ComObject.Make<Solution>(new SolutionNode(this)); } }
 		public SelectedItems SelectedItems { get { return ComObject.Make<SelectedItems>(new Collection(selection)); } }
 		public Window MainWindow { get { return ComObject.Make<Window>(new WindowNode(mainForm.Handle, null, null)); } }
 		public Windows Windows { get { return ComObject.Make<Windows>(this); } }

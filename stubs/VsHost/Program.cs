@@ -39,6 +39,7 @@ namespace VsHost
 			RegPkg.Register(packagePath, RegistryRoot, RegistrationMethod.CodeBase);
 			RegisterComClasses(Assembly.LoadFrom(packagePath));
 			RegisterComClasses(typeof(LocalizerShell).Assembly);
+			InstallResGen();
 			Package = Load(packagePath);
 			((IVsPackage)Package).SetSite(Services);
 		}
@@ -52,6 +53,20 @@ namespace VsHost
 				foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly))
 					if (m.IsDefined(typeof(ComRegisterFunctionAttribute), false))
 						m.Invoke(null, new object[] { type });
+		}
+
+		/// <summary>
+		/// Mono's resgen.exe stands in for the .NET SDK's ResGen.exe, where TXT2Resx looks for it:
+		/// SDK\v1.1\Bin two levels above the IDE's InstallDir.
+		/// </summary>
+		private static void InstallResGen()
+		{
+			string vs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vs");
+			string bin = Path.Combine(vs, "SDK/v1.1/Bin");
+			Directory.CreateDirectory(bin);
+			File.Copy(Path.Combine(Path.GetDirectoryName(typeof(object).Assembly.Location), "resgen.exe"), Path.Combine(bin, "ResGen.exe"), true);
+			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\VisualStudio\7.1"))
+				key.SetValue("InstallDir", Path.Combine(vs, "Common7/IDE/"));
 		}
 
 		private static object Load(string packagePath)
