@@ -6,8 +6,13 @@ using Xunit;
 
 namespace LanveNix.Tests
 {
-	public class ParserTests
+	public class ParserTests : IDisposable
 	{
+		public void Dispose()
+		{
+			Language.UnregisterAllProviders();
+		}
+
 		/// <summary>
 		/// The languages configuration that the package ships.
 		/// </summary>
@@ -87,7 +92,6 @@ namespace LanveNix.Tests
 			string bad = Path.Combine(Disk.Folder("bad.config", "<configuration><languages><languageProvider type=\"No.Such, Nowhere\" fileExtension=\".x\"/></languages></configuration>"), "bad.config");
 			InvalidOperationException e = Assert.Throws<InvalidOperationException>(delegate { Language.LoadFromConfig(bad); });
 			Assert.Contains("No.Such, Nowhere", e.Message);
-			Language.UnregisterAllProviders();
 		}
 	}
 }

@@ -28,7 +28,7 @@ namespace Microsoft.VisualStudio.VSIP.Tool.RegTool
 					key.SetValue("", type.FullName);
 					key.SetValue("Class", type.FullName);
 					if (method == RegistrationMethod.CodeBase)
-						key.SetValue("CodeBase", assembly.Location);
+						key.SetValue("CodeBase", new Uri(assembly.CodeBase).LocalPath);
 					else
 						key.SetValue("Assembly", assembly.FullName);
 				}
