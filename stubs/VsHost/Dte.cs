@@ -38,7 +38,7 @@ namespace VsHost
 					Mirror(solution.Add(Path.GetFileName(dir)), dir);
 			}
 			foreach (string path in selected)
-				selection.Add(new Selection(this, Path.GetFullPath(path)));
+				selection.Add(ComObject.Make<SelectedItem>(new Selection(this, Path.GetFullPath(path))));
 		}
 
 		public DTE Proxy { get { return ComObject.Make<DTE>(this); } }
