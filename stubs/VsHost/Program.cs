@@ -39,7 +39,7 @@ namespace VsHost
 			RegPkg.Register(packagePath, RegistryRoot, RegistrationMethod.CodeBase);
 			RegisterComClasses(Assembly.LoadFrom(packagePath));
 			RegisterComClasses(typeof(LocalizerShell).Assembly);
-			InstallResGen();
+			InstallResGen(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vs"));
 			Package = Load(packagePath);
 			((IVsPackage)Package).SetSite(Services);
 		}
@@ -56,15 +56,14 @@ namespace VsHost
 		}
 
 		/// <summary>
-		/// Mono's resgen.exe stands in for the .NET SDK's ResGen.exe, where TXT2Resx looks for it:
+		/// The ResGen.exe stand-in beside this program goes where TXT2Resx looks for the SDK's:
 		/// SDK\v1.1\Bin two levels above the IDE's InstallDir.
 		/// </summary>
-		private static void InstallResGen()
+		public static void InstallResGen(string vs)
 		{
-			string vs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vs");
 			string bin = Path.Combine(vs, "SDK/v1.1/Bin");
 			Directory.CreateDirectory(bin);
-			File.Copy(Path.Combine(Path.GetDirectoryName(typeof(object).Assembly.Location), "resgen.exe"), Path.Combine(bin, "ResGen.exe"), true);
+			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ResGen.exe"), Path.Combine(bin, "ResGen.exe"), true);
 			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\VisualStudio\7.1"))
 				key.SetValue("InstallDir", Path.Combine(vs, "Common7/IDE/"));
 		}
