@@ -1,5 +1,6 @@
 // Stand-in for the registration attributes of the Visual Studio .NET 2003 package SDK
-// (Microsoft.VisualStudio.VSIP.Helper), which no registry serves. They only carry their values.
+// (Microsoft.VisualStudio.VSIP.Helper), which no registry serves. The stand-in RegPkg reads none
+// of them, so they only mark the package class.
 using System;
 
 namespace Microsoft.VisualStudio.VSIP.Helper
@@ -7,9 +8,7 @@ namespace Microsoft.VisualStudio.VSIP.Helper
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class DefaultRegistryRootAttribute : Attribute
 	{
-		private string root;
-		public DefaultRegistryRootAttribute(string root) { this.root = root; }
-		public string Root { get { return root; } }
+		public DefaultRegistryRootAttribute(string root) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
@@ -22,33 +21,18 @@ namespace Microsoft.VisualStudio.VSIP.Helper
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ProvideMenuResourceAttribute : Attribute
 	{
-		private int resourceId, version;
-		public ProvideMenuResourceAttribute(int resourceId, int version) { this.resourceId = resourceId; this.version = version; }
-		public int ResourceId { get { return resourceId; } }
-		public int Version { get { return version; } }
+		public ProvideMenuResourceAttribute(int resourceId, int version) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class RegisterLoadKeyAttribute : Attribute
 	{
-		private string minEdition, productVersion, productName, companyName;
-		private int resourceId;
-		public RegisterLoadKeyAttribute(string minEdition, string productVersion, string productName, string companyName, int resourceId)
-		{
-			this.minEdition = minEdition;
-			this.productVersion = productVersion;
-			this.productName = productName;
-			this.companyName = companyName;
-			this.resourceId = resourceId;
-		}
-		public string ProductName { get { return productName; } }
+		public RegisterLoadKeyAttribute(string minEdition, string productVersion, string productName, string companyName, int resourceId) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RegisterAutoLoadAttribute : Attribute
 	{
-		private string context;
-		public RegisterAutoLoadAttribute(string context) { this.context = context; }
-		public string Context { get { return context; } }
+		public RegisterAutoLoadAttribute(string context) { }
 	}
 }

@@ -301,7 +301,6 @@ namespace VsHost
 		public string Text { get { return text.ToString(); } }
 		public void OutputString(string s) { text.Append(s); }
 		public void Clear() { text.Length = 0; }
-		public void Activate() { }
 		public void ForceItemsToTaskList() { }
 		public void OutputTaskItemString(string s, vsTaskPriority priority, string subCategory, vsTaskIcon icon, string fileName, int line, string description, bool force) { text.Append(s); }
 	}
