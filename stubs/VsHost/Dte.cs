@@ -76,26 +76,33 @@ namespace VsHost
 		}
 
 		/// <summary>
-		/// The items of a folder: its files but project files, then its subfolders.
+		/// The paths of a folder's items: its files but project files, then its subfolders.
 		/// </summary>
+		private static ArrayList Entries(string dir)
+		{
+			ArrayList entries = new ArrayList();
+			foreach (string f in Directory.GetFiles(dir))
+				if (Path.GetExtension(f) != ".csproj")
+					entries.Add(f);
+			entries.AddRange(Directory.GetDirectories(dir));
+			return entries;
+		}
+
 		public ProjectItems ItemsOf(string dir)
 		{
 			ArrayList list = new ArrayList();
-			foreach (string f in Directory.GetFiles(dir))
-				if (Path.GetExtension(f) != ".csproj")
-					list.Add(ComObject.Make<ProjectItem>(ItemAt(f)));
-			foreach (string d in Directory.GetDirectories(dir))
-				list.Add(ComObject.Make<ProjectItem>(ItemAt(d)));
+			foreach (string path in Entries(dir))
+				list.Add(ComObject.Make<ProjectItem>(ItemAt(path)));
 			return ComObject.Make<ProjectItems>(new Collection(list));
 		}
 
 		private void Mirror(HierarchyNode node, string dir)
 		{
-			foreach (string f in Directory.GetFiles(dir))
-				if (Path.GetExtension(f) != ".csproj")
-					node.Add(Path.GetFileName(f));
-			foreach (string d in Directory.GetDirectories(dir))
-				Mirror(node.Add(Path.GetFileName(d)), d);
+			foreach (string path in Entries(dir))
+				if (Directory.Exists(path))
+					Mirror(node.Add(Path.GetFileName(path)), path);
+				else
+					node.Add(Path.GetFileName(path));
 		}
 	}
 

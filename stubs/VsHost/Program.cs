@@ -85,6 +85,7 @@ namespace VsHost
 
 		public void Run(string command)
 		{
+			Type tool;
 			if (command == "ToolWindow")
 			{
 				Guid slot = GuidOf("WindowPersistance");
@@ -96,9 +97,9 @@ namespace VsHost
 			}
 			else if (Enum.IsDefined(typeof(VSCommands), command))
 				Exec((VSCommands)Enum.Parse(typeof(VSCommands), command));
-			else if (GeneratorType(command) != null)
+			else if ((tool = GeneratorType(command)) != null)
 				foreach (string file in selected)
-					RunCustomTool(GeneratorType(command), Path.GetFullPath(file));
+					RunCustomTool(tool, Path.GetFullPath(file));
 			else
 				Console.WriteLine("Unknown command {0}.", command);
 		}
