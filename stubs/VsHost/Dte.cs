@@ -1,7 +1,7 @@
 // Part of the stand-in for Visual Studio (see Program.cs): the DTE over a folder. The folder is the
-// solution, each subfolder holding a .csproj is a project, and the files and folders on disk are
-// its items. Each class below is the target of ComObject proxies for the EnvDTE interfaces named
-// beside it, and holds only the members that the add-in calls.
+// solution, each subfolder holding a .csproj or a .vbproj is a project, and the files and folders
+// on disk are its items. Each class below is the target of ComObject proxies for the EnvDTE
+// interfaces named beside it, and holds only the members that the add-in calls.
 using System;
 using System.Collections;
 using System.IO;
@@ -62,7 +62,15 @@ namespace VsHost
 
 		public string[] ProjectFolders()
 		{
-			return Array.FindAll(Directory.GetDirectories(folder), delegate(string d) { return Directory.GetFiles(d, "*.csproj").Length > 0; });
+			return Array.FindAll(Directory.GetDirectories(folder), delegate(string d) { return Directory.GetFiles(d, "*.csproj").Length > 0 || IsVbProject(d); });
+		}
+
+		/// <summary>
+		/// Whether the folder is a project that holds a .vbproj.
+		/// </summary>
+		public static bool IsVbProject(string dir)
+		{
+			return Directory.GetFiles(dir, "*.vbproj").Length > 0;
 		}
 
 		/// <summary>
@@ -82,7 +90,7 @@ namespace VsHost
 		{
 			ArrayList entries = new ArrayList();
 			foreach (string f in Directory.GetFiles(dir))
-				if (Path.GetExtension(f) != ".csproj")
+				if (Path.GetExtension(f) != ".csproj" && Path.GetExtension(f) != ".vbproj")
 					entries.Add(f);
 			entries.AddRange(Directory.GetDirectories(dir));
 			return entries;

@@ -85,7 +85,6 @@ namespace VsHost
 
 		public void Run(string command)
 		{
-			Type tool;
 			if (command == "ToolWindow")
 			{
 				Guid slot = GuidOf("WindowPersistance");
@@ -97,9 +96,9 @@ namespace VsHost
 			}
 			else if (Enum.IsDefined(typeof(VSCommands), command))
 				Exec((VSCommands)Enum.Parse(typeof(VSCommands), command));
-			else if ((tool = GeneratorType(command)) != null)
+			else if (GeneratorType(command, Categories) != null)
 				foreach (string file in selected)
-					RunCustomTool(tool, Path.GetFullPath(file));
+					RunCustomTool(command, Path.GetFullPath(file));
 			else
 				Console.WriteLine("Unknown command {0}.", command);
 		}
@@ -132,11 +131,12 @@ namespace VsHost
 		}
 
 		/// <summary>
-		/// The class whose GUID is the CLSID registered for a custom tool of that name.
+		/// The class whose GUID is the CLSID registered for a custom tool of that name under the
+		/// first of the categories that has it.
 		/// </summary>
-		public static Type GeneratorType(string name)
+		public static Type GeneratorType(string name, params string[] categories)
 		{
-			foreach (string category in Categories)
+			foreach (string category in categories)
 				using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\VisualStudio\7.1\Generators\" + category + @"\" + name))
 					if (key != null)
 					{
@@ -147,12 +147,21 @@ namespace VsHost
 		}
 
 		/// <summary>
-		/// As the IDE does for a file whose Custom Tool property names the tool: the output is
-		/// written beside the file, with the tool's extension.
+		/// As the IDE does for a file whose Custom Tool property names the tool: the tool is looked
+		/// up under the category of the language of the file's project (VB for a .vbproj, else C#),
+		/// sited, and its output written beside the file, with the tool's extension.
 		/// </summary>
-		public void RunCustomTool(Type type, string file)
+		public void RunCustomTool(string name, string file)
 		{
+			string project = ProjectOf(file);
+			Type type = GeneratorType(name, Categories[project != null && Dte.IsVbProject(project) ? 1 : 0]);
+			if (type == null)
+			{
+				Console.WriteLine("No custom tool {0} for {1}.", name, file);
+				return;
+			}
 			LanveNix.VS.IVsSingleFileGenerator tool = (LanveNix.VS.IVsSingleFileGenerator)Activator.CreateInstance(type);
+			((LanveNix.VS.IObjectWithSite)tool).SetSite(Services);
 			IntPtr output;
 			int size;
 			tool.Generate(file, File.ReadAllText(file), DefaultNamespace(file), out output, out size, null);
@@ -165,14 +174,23 @@ namespace VsHost
 		}
 
 		/// <summary>
+		/// The folder of the project that holds the file, else null.
+		/// </summary>
+		private string ProjectOf(string file)
+		{
+			foreach (string dir in Dte.ProjectFolders())
+				if (file.StartsWith(dir + Path.DirectorySeparatorChar))
+					return dir;
+			return null;
+		}
+
+		/// <summary>
 		/// The name of the project that holds the file, else the solution's.
 		/// </summary>
 		private string DefaultNamespace(string file)
 		{
-			foreach (string dir in Dte.ProjectFolders())
-				if (file.StartsWith(dir + Path.DirectorySeparatorChar))
-					return Path.GetFileName(dir);
-			return Dte.SolutionName;
+			string project = ProjectOf(file);
+			return project == null ? Dte.SolutionName : Path.GetFileName(project);
 		}
 
 		public void Dispose()
