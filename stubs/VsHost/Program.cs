@@ -164,7 +164,7 @@ namespace VsHost
 			((LanveNix.VS.IObjectWithSite)tool).SetSite(Services);
 			IntPtr output;
 			int size;
-			tool.Generate(file, File.ReadAllText(file), DefaultNamespace(file), out output, out size, null);
+			tool.Generate(file, File.ReadAllText(file), DefaultNamespace(project), out output, out size, null);
 			byte[] bytes = new byte[size];
 			Marshal.Copy(output, bytes, 0, size);
 			Marshal.FreeCoTaskMem(output);
@@ -185,11 +185,10 @@ namespace VsHost
 		}
 
 		/// <summary>
-		/// The name of the project that holds the file, else the solution's.
+		/// The name of the project folder, else the solution's.
 		/// </summary>
-		private string DefaultNamespace(string file)
+		private string DefaultNamespace(string project)
 		{
-			string project = ProjectOf(file);
 			return project == null ? Dte.SolutionName : Path.GetFileName(project);
 		}
 
