@@ -50,7 +50,7 @@ namespace LanveNix.Tests
 
 		[Theory]
 		[InlineData("IgnoreConstants", "class A { const string C = \"x\"; string s = \"y\"; }")]
-		[InlineData("IgnoreInitializeComponent", "class A { void InitializeComponent() { s = \"x\"; } void B() { s = \"y\"; } }")]
+		[InlineData("IgnoreInitializeComponent", "class A { void InitializeComponent() { if (b) { } s = \"x\"; } void B() { s = \"y\"; } }")]
 		[InlineData("IgnoreAttributes", "[Obsolete(\"x\")] class A { string s = \"y\"; }")]
 		public void EachOptionDropsOnlyItsOwnLiterals(string option, string source)
 		{
@@ -81,6 +81,32 @@ namespace LanveNix.Tests
 		public void LiteralsAfterDirectivesAccessorsAndBlocksAreKept(string source, string option)
 		{
 			Assert.Equal(new string[] { "kept" }, Values(source, option));
+		}
+
+		static Scanner Scanner(string source)
+		{
+			return (Scanner)Activator.CreateInstance(CSharp().GetType().Assembly.GetType("LanveNix.CSharp.CSharpScanner"), "a.cs", new StringReader(source));
+		}
+
+		[Fact]
+		public void ScannerKeepsOperatorsNumbersQualifiedNamesAndDirectivesWhole()
+		{
+			ArrayList tokens = new ArrayList();
+			for (Token token = Scanner("#else\nx /= a.b/2; y=-10L;").Tokenize(); !token.IsEOF; token = token.Next)
+				tokens.Add(token.ToString());
+			Assert.Equal(new string[] { "Preprocessor #else", "Identifier x", "Operator /=", "Identifier a.b", "Operator /", "IntDigit 2", "Punctuation ;",
+				"Identifier y", "Operator =", "Operator -", "IntDigit 10L", "Punctuation ;" }, tokens.ToArray(typeof(string)));
+		}
+
+		[Fact]
+		public void UnGetOfALineBreakGivesItBack()
+		{
+			Scanner scanner = Scanner("a\r\nb");
+			scanner.GetNext();
+			scanner.UnGet(scanner.GetNext());
+			Assert.Equal('\r', scanner.GetNext());
+			Assert.Equal('b', scanner.GetNext());
+			Assert.Equal(2, scanner.Line);
 		}
 
 		[Fact]

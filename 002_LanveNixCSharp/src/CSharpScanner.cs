@@ -27,6 +27,7 @@ namespace LanveNix.CSharp
         private Token directive;
         private static Hashtable preprocessor;
         private static Hashtable hasValuePeprocessor;
+        private static Hashtable operators;
         static CSharpScanner()
         {
             keywords = new Hashtable(90);
@@ -109,7 +110,7 @@ namespace LanveNix.CSharp
             keywords.Add("string", null);
             preprocessor = new Hashtable(20);
             preprocessor.Add("#if", null);
-            preprocessor.Add("#else ", null);
+            preprocessor.Add("#else", null);
             preprocessor.Add("#elif", null);
             preprocessor.Add("#endif", null);
             preprocessor.Add("#define", null);
@@ -129,6 +130,9 @@ namespace LanveNix.CSharp
             hasValuePeprocessor.Add("#line", null);
             hasValuePeprocessor.Add("#region", null);
             hasValuePeprocessor.Add("#endregion", null);
+            operators = new Hashtable(30);
+            foreach (string op in new string[] { "++", "--", "&&", "||", "==", "!=", "<=", ">=", "+=", "-=", "*=", "/=", "%=", "&=", "|=", "^=", "<<", ">>", "<<=", ">>=", "->" })
+                operators.Add(op, null);
         }
 
         public bool IsKeyword(string identifier)
@@ -198,6 +202,8 @@ namespace LanveNix.CSharp
                             // Multi-line comment
                             MultiLineComment();
                         }
+                        else
+                            goto default; // Division operator
                         break;
                     case '@':
                         if (this.Peek == '"')
@@ -240,22 +246,22 @@ namespace LanveNix.CSharp
                         }
                         else if (IsOperator(ch))
                         {
-                            if (IsOperator(this.Peek))
+                            if (IsOperator(ch.ToString() + this.Peek))
                             {
                                 char x = this.GetNext();
-                                if (IsOperator(this.Peek))
+                                if (IsOperator(ch.ToString() + x + this.Peek))
                                 {
                                     char y = this.GetNext();
-                                    return new Token(GetString(ch, x, y), this.Line, Col, Pos, TokenKind.Operator);
+                                    return new Token(GetString(ch, x, y), this.Line, Col - 3, Pos - 3, TokenKind.Operator);
                                 }
                                 else
                                 {
-                                    return new Token(GetString(ch, x), this.Line, Col, Pos, TokenKind.Operator);
+                                    return new Token(GetString(ch, x), this.Line, Col - 2, Pos - 2, TokenKind.Operator);
                                 }
                             }
                             else
                             {
-                                return new Token(GetString(ch), this.Line, Col, Pos, TokenKind.Operator);
+                                return new Token(GetString(ch), this.Line, Col - 1, Pos - 1, TokenKind.Operator);
                             }
                         }
                         else
@@ -293,6 +299,11 @@ namespace LanveNix.CSharp
                     return true;
             }
             return false;
+        }
+        /// <summary> Whether two or three operator characters form one C# operator. </summary>
+        private bool IsOperator(string op)
+        {
+            return operators.ContainsKey(op);
         }
         private Token Character()
         {
@@ -386,6 +397,7 @@ namespace LanveNix.CSharp
                     buf.Append(GetNext());
                     return new Token(GetString(buf), line, col, pos, TokenKind.CharLiteral);
                 }
+                AddSyntaxError("Invalid character literal. ' expected.");
             }
             catch (Exception e)
             {
@@ -480,6 +492,10 @@ namespace LanveNix.CSharp
                     hasDot = true;
                     literal.Append(ch);
                 }
+                else if (Char.ToLower(ch) == 'u' || Char.ToLower(ch) == 'l')
+                {
+                    literal.Append(ch);
+                }
                 else if (!this.ExponentPart(literal, ch))
                 {
                     break;
@@ -559,7 +575,10 @@ namespace LanveNix.CSharp
                         break;
                     }
                     else
+                    {
                         dotted = true;
+                        buf.Append(ch);
+                    }
                 }
                 else
                 {

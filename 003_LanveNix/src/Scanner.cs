@@ -72,9 +72,9 @@ namespace LanveNix
                 /// </summary>
                 public void UnGet(char ch)
                 {
-                        /* Last charcter was a '\n' and before that '\r'. Now they are unget, so we should 
+                        /* Last charcter was a '\r' read with the '\n' after it. Now they are unget, so we should 
                          * decrement both line numbers and pos.  */
-                        if (pos > 0 && ch == '\n' && buf[pos - 1] == '\r') 
+                        if (pos > 1 && ch == '\r' && buf[pos - 1] == '\n') 
                         { 
                                 line--;
                                 pos--;
