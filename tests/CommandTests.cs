@@ -114,23 +114,26 @@ namespace LanveNix.Tests
 			}
 		}
 
+		/// <summary>
+		/// Starts the package with one path of the solution selected, or none, and checks the
+		/// commands are disabled.
+		/// </summary>
+		static void AssertDisabled(string dir, string selected, params VSCommands[] commands)
+		{
+			using (Host host = Package.Start(dir, selected == null ? new string[0] : new string[] { Path.Combine(dir, selected) }))
+				foreach (VSCommands command in commands)
+					Assert.Equal(CommandStatus.Disable, CommandManager.Commands.QueryStatus(command));
+		}
+
 		[Fact]
 		public void FindCommandsNeedASelectionOfHandledFiles()
 		{
 			string dir = Solution();
-			foreach (string[] selection in new string[][] { new string[0], new string[] { Path.Combine(dir, "App/readme.txt") } })
-				using (Host host = Package.Start(dir, selection))
-					Assert.Equal(CommandStatus.Disable, CommandManager.Commands.QueryStatus(VSCommands.FindStringsInItem));
-			using (Host host = Package.Start(dir))
-			{
-				Assert.Equal(CommandStatus.Disable, CommandManager.Commands.QueryStatus(VSCommands.FindStringsInProject));
-				Assert.Equal(CommandStatus.Disable, CommandManager.Commands.QueryStatus(VSCommands.FindStringsInFolder));
-			}
-			using (Host host = Package.Start(null))
-			{
-				Assert.Equal(CommandStatus.Disable, CommandManager.Commands.QueryStatus(VSCommands.FindStringsInSolution));
-				Assert.Equal(CommandStatus.Disable, CommandManager.Commands.QueryStatus(VSCommands.CollapseAll));
-			}
+			AssertDisabled(dir, null, VSCommands.FindStringsInItem, VSCommands.FindStringsInProject, VSCommands.FindStringsInFolder);
+			AssertDisabled(dir, "App/readme.txt", VSCommands.FindStringsInItem);
+			AssertDisabled(dir, "App", VSCommands.FindStringsInItem, VSCommands.FindStringsInFolder);
+			AssertDisabled(dir, "App/Form1.cs", VSCommands.FindStringsInProject);
+			AssertDisabled(null, null, VSCommands.FindStringsInSolution, VSCommands.CollapseAll);
 		}
 
 		[Fact]

@@ -69,6 +69,8 @@ namespace LanveNix.Tests
 			string dir = Disk.Folder("Bad.resx", "<root><data name=");
 			Assert.StartsWith("***ERROR***\nResource file not found", Generate(new WrapResxCSCustomTool(), Path.Combine(dir, "Missing.resx")));
 			Assert.StartsWith("***ERROR***\nAn error accured while generating code.", Generate(new WrapResxCSCustomTool(), Path.Combine(dir, "Bad.resx")));
+			File.WriteAllText(Path.Combine(dir, "Bad.resx"), Resx);
+			Assert.Contains("class Bad", Generate(new WrapResxCSCustomTool(), Path.Combine(dir, "Bad.resx")));
 		}
 
 		/// <summary>

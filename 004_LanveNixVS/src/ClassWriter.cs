@@ -227,7 +227,9 @@ namespace LanveNix.VS
 		System.Xml.XPath.XPathNavigator GetResourceXml()
 		{
 			MemoryStream ms = new MemoryStream();
-			WriteXml(new XmlTextWriter(ms, UTF8Encoding.UTF8));
+			// The reader is read once, here, and closed with the resource file it holds open.
+			using (_resourceReader)
+				WriteXml(new XmlTextWriter(ms, UTF8Encoding.UTF8));
 			ms.Seek(0, 0);
 			return new System.Xml.XPath.XPathDocument(ms).CreateNavigator();
 		}

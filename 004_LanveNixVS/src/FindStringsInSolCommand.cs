@@ -18,7 +18,7 @@ namespace LanveNix.VS
 		{
 			// Returns an empty array when the command is not valid or no solution is loaded, so
 			// nothing is scanned.
-			if (IsValid && DTE.Solution != null)
+			if (IsValid && DTE.Solution != null && DTE.Solution.IsOpen)
 			{
 				Solution[] sol = new Solution[1];
 				sol[0] = DTE.Solution;

@@ -260,7 +260,7 @@ namespace LanveNix.VS
 		public string GetLocalizedString(uint resid)
 		{
 			string str = string.Empty;
-			IVsShell vsShell = GetService(typeof(IVsShell)) as IVsShell;
+			IVsShell vsShell = GetService(typeof(SVsShell)) as IVsShell;
 			if (vsShell != null)
 			{
 				// Strings are loaded from the satellite resources registered under this package's

@@ -157,9 +157,8 @@ namespace LanveNix.VS
 			// (we will only see a corner of our toolwindow). This is because when we reparent a usercontrol, the shell
 			// doesn't resize the usercontrol automatically - it doesn't know anything about our user control (that it
 			// is a Windows Form user control for that matter).
-			Size = new System.Drawing.Size(cx - x, cy - y);
+			Size = new System.Drawing.Size(cx, cy);
 
-			// The size is taken as cx - x by cy - y; with x = 10 and cx = 160 the width is 150.
 			return VSConstants.S_OK;
 		}
 

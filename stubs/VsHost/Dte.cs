@@ -44,7 +44,7 @@ namespace VsHost
 		public DTE Proxy { get { return ComObject.Make<DTE>(this); } }
 		public string SolutionName { get { return Path.GetFileName(folder); } }
 
-		public Solution Solution { get { return folder == null ? null : ComObject.Make<Solution>(new SolutionNode(this)); } }
+		public Solution Solution { get { return ComObject.Make<Solution>(new SolutionNode(this)); } }
 		public SelectedItems SelectedItems { get { return ComObject.Make<SelectedItems>(new Collection(selection)); } }
 		public Window MainWindow { get { return ComObject.Make<Window>(new WindowNode(mainForm.Handle, null, null)); } }
 		public Windows Windows { get { return ComObject.Make<Windows>(this); } }
@@ -152,6 +152,8 @@ namespace VsHost
 	{
 		private readonly Dte dte;
 		public SolutionNode(Dte dte) { this.dte = dte; }
+
+		public bool IsOpen { get { return dte.SolutionName != null; } }
 
 		public Properties Properties { get { return ComObject.Make<Properties>(new PropertyBag("Name", dte.SolutionName)); } }
 

@@ -26,8 +26,7 @@ namespace VsHost
 		{
 			VsShell shell = new VsShell(registryRoot);
 			services[typeof(DTE)] = dte.Proxy;
-			services[typeof(IVsShell)] = ComObject.Make<IVsShell>(shell);
-			services[typeof(SVsShell)] = services[typeof(IVsShell)];
+			services[typeof(SVsShell)] = ComObject.Make<IVsShell>(shell);
 			services[typeof(SVsUIShell)] = ComObject.Make<IVsUIShell>(UIShell);
 		}
 

@@ -44,8 +44,8 @@ namespace LanveNix.VS.Commands
 		/// </returns>
 		protected override CommandStatus QueryStatus()
 		{
-			// The command is enabled whenever the environment has a Solution object.
-			if (DTE != null && DTE.Solution != null)
+			// The environment always has a Solution object; it is open only while a solution is loaded.
+			if (DTE != null && DTE.Solution != null && DTE.Solution.IsOpen)
 				return CommandStatus.Enabled;
 			else 
 				return CommandStatus.Disable;

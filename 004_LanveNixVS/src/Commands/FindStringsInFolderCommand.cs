@@ -66,15 +66,16 @@ namespace LanveNix.VS.Commands
 		{
 			if (IsValid)
 			{
-				// There is one slot per selected entry. Nothing is filtered here; CreateScanner
+				// There is one slot per selected entry that has a project item; CreateScanner
 				// rejects anything that is not a folder.
 				ProjectItem[] items = new ProjectItem[DTE.SelectedItems.Count];
 				int i = 0;
 
 				foreach (SelectedItem item in DTE.SelectedItems)
-					items[i++] = item.ProjectItem;
+					if (item.ProjectItem != null)
+						items[i++] = item.ProjectItem;
 
-				return items;
+				return i > 0 ? items : emptyArray;
 			}
 			else
 				return emptyArray;

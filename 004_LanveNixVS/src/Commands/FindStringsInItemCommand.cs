@@ -69,9 +69,9 @@ namespace LanveNix.VS.Commands
 
 				foreach (SelectedItem item in DTE.SelectedItems)
 				{
-					// FileNames is indexed from 1 in EnvDTE. Files without a parser provider are
-					// left out.
-					if (GetParserProvider(item.ProjectItem.FileNames[1]) != null)
+					// FileNames is indexed from 1 in EnvDTE. Nodes without a project item, such as
+					// projects, and files without a parser provider are left out.
+					if (item.ProjectItem != null && GetParserProvider(item.ProjectItem.FileNames[1]) != null)
 					{
 						// Supported items are packed from slot 0. Later slots stay null, and
 						// CreateScanner maps null to ResourceScanner.Null.

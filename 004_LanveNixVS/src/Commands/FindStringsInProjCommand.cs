@@ -18,7 +18,7 @@ namespace LanveNix.VS.Commands
 			if (IsValid)
 			{
 				// The array is sized to every selected item, so slots for selections without a
-				// project stay null at the end.
+				// project stay null at the end; with no project at all there is nothing to find.
 				Project[] projs = new Project[DTE.SelectedItems.Count];
 				int i = 0;
 				foreach (SelectedItem item in DTE.SelectedItems)
@@ -26,7 +26,7 @@ namespace LanveNix.VS.Commands
 					if (item.Project != null)
 						projs[i++] = item.Project;
 				}
-				return projs;
+				return i > 0 ? projs : emptyArray;
 			}
 			else return emptyArray;
 		}

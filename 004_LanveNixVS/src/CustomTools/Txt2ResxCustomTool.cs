@@ -67,12 +67,13 @@ namespace LanveNix.VS.CustomTools
 				psi.RedirectStandardOutput = true;
 				psi.UseShellExecute = false;
 
-				// Standard error is read only after exit; large error output could block the child
-				// before it exits.
+				// Standard output is drained in the background and standard error read before the
+				// wait, so a full pipe never blocks the child.
 				using (Process p = Process.Start(psi))
 				{
-					p.WaitForExit();
+					p.BeginOutputReadLine();
 					string stderr = p.StandardError.ReadToEnd();
+					p.WaitForExit();
 					// Any stderr text becomes the generated file's content; the finally block
 					// still deletes the temp file.
 					if (stderr.Length > 0)
@@ -83,9 +84,13 @@ namespace LanveNix.VS.CustomTools
 			}
 			finally
 			{
-				// Runs on success, error return and exception alike.
+				// Runs on success, error return and exception alike. The empty .tmp file that
+				// GetTempFileName made goes too.
 				if (strTempResourceFile != null)
+				{
 					File.Delete(strTempResourceFile);
+					File.Delete(Path.ChangeExtension(strTempResourceFile, "tmp"));
+				}
 			}
 			
 			return strRetVal;
