@@ -28,10 +28,9 @@ namespace LanveNix.VS
 	public class LocalizerVsPackage : Microsoft.VisualStudio.VSIP.Helper.Package, IVsInstalledProduct
 	{
 		/// <summary>
-		/// Must match the bitmap id in the .ctc file and be non-zero; it has the same value as
-		/// UIConstants.IDB_MENU_IMAGES.
+		/// Must match the bitmap id in the .ctc file and be non-zero.
 		/// </summary>
-		private const int bitmapResourceID = 300; // some id (non zero) hardcoded .ctc file
+		private const int bitmapResourceID = (int)UIConstants.IDB_MENU_IMAGES; // some id (non zero) hardcoded .ctc file
 		private IVsWindowFrame windowFrame;
 
 		/// <summary>
@@ -92,7 +91,7 @@ namespace LanveNix.VS
 				// On failure the window is returned without a frame, and windowFrame keeps
 				// whatever the out parameter received.
 				int hr = shell.CreateToolWindow((uint)(__VSCREATETOOLWIN.CTW_fForceCreate),
-					(uint)0, window, ref empty, ref guidPersistenceSlot,
+					0, window, ref empty, ref guidPersistenceSlot,
 					ref empty, null, LocalizerShell.Instance.ProductName, result, out windowFrame);
 				if (NativeMethods.Failed(hr)) return hr;
 
@@ -187,7 +186,7 @@ namespace LanveNix.VS
 					// When the evaluation message is shown, the command is not run but the result
 					// still reports success.
 					if (!LocalizerShell.Instance.ShowEvaluationMessage())
-						CommandManager.Commands.Exec((VSCommands)(int)cmdID);
+						CommandManager.Commands.Exec((VSCommands)cmdID);
 				}
 				catch (System.NotSupportedException)
 				{
