@@ -124,7 +124,7 @@ namespace LanveNix.VS
 			transform.Transform(GetResourceXml(), null, ms, null);
 			ms.Flush();
 			// Rewinds to the start so the reader sees what the transform wrote.
-			ms.Seek(0, 0);
+			ms.Seek(0, SeekOrigin.Begin);
 			using (StreamReader sr = new StreamReader(ms, UTF8Encoding.UTF8, false))
 			{
 				return sr.ReadToEnd();
@@ -230,7 +230,7 @@ namespace LanveNix.VS
 			// The reader is read once, here, and closed with the resource file it holds open.
 			using (_resourceReader)
 				WriteXml(new XmlTextWriter(ms, UTF8Encoding.UTF8));
-			ms.Seek(0, 0);
+			ms.Seek(0, SeekOrigin.Begin);
 			return new System.Xml.XPath.XPathDocument(ms).CreateNavigator();
 		}
 

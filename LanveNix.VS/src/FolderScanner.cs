@@ -76,9 +76,7 @@ namespace LanveNix.VS
 						// Each file goes through FileScanner, so parser lookup by extension and
 						// the per-file events stay in one place.
 						FileScanner scaner = new FileScanner(fName, this.options);
-						StringLiteralCollection lits = scaner.GetResources();
-
-						strings.AddRange(lits);
+						strings.AddRange(scaner.GetResources());
 					}
 				}
 			}

@@ -103,8 +103,7 @@ namespace LanveNix.VS
 				return null;
 			else
 			{
-				TaskList TskLst= (TaskList)DTE.Windows.Item(WindowKindTaskList).Object;
-				return TskLst;
+				return (TaskList)DTE.Windows.Item(WindowKindTaskList).Object;
 			}
 		}
 	}
