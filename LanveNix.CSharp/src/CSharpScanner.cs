@@ -611,7 +611,7 @@ namespace LanveNix.CSharp
             int line = this.Line;
             int col = this.Col - 1;
             int pos = this.Pos - 1;
-            StringBuilder indentifier = new StringBuilder("\"");
+            StringBuilder literal = new StringBuilder("\"");
             char c;
             do
             {
@@ -619,15 +619,15 @@ namespace LanveNix.CSharp
                 // If the character is an escape character...
                 if (c == '\\')
                 {
-                    indentifier.Append(c);
-                    indentifier.Append(GetNext());
+                    literal.Append(c);
+                    literal.Append(GetNext());
                 }
                 else
-                    indentifier.Append(c);
+                    literal.Append(c);
             }
             while (!this.EOF && c != '"' && Peek != '\r' && Peek != '\n');
             if (c == '"')
-                return new Token(GetString(indentifier), line, col, pos, TokenKind.StringLiteral);
+                return new Token(GetString(literal), line, col, pos, TokenKind.StringLiteral);
             else
             {
                 AddSyntaxError("Invalid string literal. \" expected.");
@@ -643,7 +643,7 @@ namespace LanveNix.CSharp
             int line = this.Line;
             int col = this.Col - 1;
             int pos = this.Pos - 1;
-            StringBuilder indentifier = new StringBuilder("@\"");
+            StringBuilder literal = new StringBuilder("@\"");
             SkipChar();
             char c;
             do
@@ -652,16 +652,16 @@ namespace LanveNix.CSharp
                 // If the character is a quote..
                 if (c == '"' && Peek == '"')
                 {
-                    indentifier.Append(c);
-                    indentifier.Append(GetNext());
+                    literal.Append(c);
+                    literal.Append(GetNext());
                     // let do move next.
                     c = ' ';
                 }
                 else
-                    indentifier.Append(c);
+                    literal.Append(c);
             }
             while (!this.EOF && c != '"');
-            return new Token(GetString(indentifier), line, col, pos, TokenKind.StringLiteral);
+            return new Token(GetString(literal), line, col, pos, TokenKind.StringLiteral);
         }
         private void MultiLineComment()
         {
